@@ -56,6 +56,65 @@ namespace Vector.CaplCompilerAccess
             System.GC.SuppressFinalize(this);
         }
 
+        /// <summary>
+        /// Wraps each native user group of the document once, with the UserGroup of its native
+        /// parent group as parent (null at top level).
+        /// </summary>
+        private unsafe void InitUserGroups()
+        {
+            mUserGroups = new List<UserGroup>();
+            for (int i = 0; i < mpDocumentContent->userGroupCount; i++)
+            {
+                GetUserGroup(mpDocumentContent->userGroups[i]);
+            }
+        }
+
+        /// <summary>
+        /// Returns the UserGroup of a native user group, creating it and its parents on first use.
+        /// </summary>
+        private unsafe UserGroup GetUserGroup(DocumentContentAPI.IUserGroup* pUserGroup)
+        {
+            if (pUserGroup == null)
+            {
+                return null;
+            }
+
+            UserGroup userGroup;
+            if (!mMapNativeUG2ManagedUG.TryGetValue((IntPtr)pUserGroup, out userGroup))
+            {
+                userGroup = new UserGroup(this, pUserGroup, GetUserGroup(pUserGroup->parent));
+                mMapNativeUG2ManagedUG.Add((IntPtr)pUserGroup, userGroup);
+                mUserGroups.Add(userGroup);
+            }
+
+            return userGroup;
+        }
+
+        /// <summary>
+        /// Drops the managed wrappers of the document content.
+        /// </summary>
+        private void DisposeManagedResources()
+        {
+            mGlobalVariableSection = null;
+            mIncludeSection = null;
+            mCompileErrors = null;
+            mLibraries = null;
+            mHandlers = null;
+            mFunctions = null;
+            mUserGroups = null;
+            mDocumentStatements = null;
+            mVariableReferences = null;
+            mMapNativeUG2ManagedUG = null;
+        }
+
+        /// <summary>
+        /// Forgets the native document content, which this object does not own.
+        /// </summary>
+        private unsafe void DisposeUnmanagedResources()
+        {
+            mpDocumentContent = null;
+        }
+
     }
 
 }

@@ -3,6 +3,31 @@ using Vector.CaplIntrinsics.Env;
 namespace Vector.CaplCompilerAccess
 {
     /// <summary>
+    /// Handler of CaplCompilerAPI.OnCompilerError
+    /// </summary>
+    public delegate void CompilerError(object sender, ErrorEventArgs e);
+
+    /// <summary>
+    /// Handler of CaplCompilerAPI.OnCompilerMessage
+    /// </summary>
+    public delegate void CompilerMessage(object sender, MessageEventArgs e);
+
+    /// <summary>
+    /// Handler of CaplCompilerAPI.OnCompilerTrace
+    /// </summary>
+    public delegate void CompilerTrace(object sender, TraceEventArgs e);
+
+    /// <summary>
+    /// Handler of CaplCompilerAPI.OnCompilerOutput
+    /// </summary>
+    public delegate void CompilerOutput(object sender, OutputEventArgs e);
+
+    /// <summary>
+    /// Handler of CaplCompilerAPI.OnCompilerProgress
+    /// </summary>
+    public delegate void CompilerProgress(object sender, ProgressEventArgs e);
+
+    /// <summary>
     /// Event args when trace
     /// </summary>
     public class TraceEventArgs : System.EventArgs

@@ -92,6 +92,14 @@ namespace Vector.CaplCompilerAccess
         private TextRegion mValidityArea;
         private EEnumRawType mEnumRawType;
 
+        internal unsafe TypeDeclaration(CaplDocumentContent dc, DocumentContentAPI.ITypeDeclaration* pTypeDeclaration)
+            : base(dc)
+        {
+            mpTypeDeclaration = pTypeDeclaration;
+            mTypeKind = (ECaplType)pTypeDeclaration->typeKind;
+            mEnumRawType = (EEnumRawType)pTypeDeclaration->enumRawType;
+        }
+
         public ECaplType TypeKind
         {
             get { return mTypeKind; }
@@ -138,9 +146,88 @@ namespace Vector.CaplCompilerAccess
         private List<TypeDeclaration> mLocalTypeDeclarations;
         private UserGroup mUserGroup;
 
+        internal unsafe FunctionOrHandler(CaplDocumentContent dc, DocumentContentAPI.IFunctionOrHandler* pFunctionOrHandler, UserGroup userGroup)
+            : base(dc)
+        {
+            mpFunctionOrHandler = pFunctionOrHandler;
+            mUserGroup = userGroup;
+        }
+
         public UserGroup UserGroup
         {
             get { return mUserGroup; }
+        }
+
+        public unsafe string Name
+        {
+            get { return new string(mpFunctionOrHandler->name); }
+        }
+
+        public unsafe FunctionSignature Signature
+        {
+            get
+            {
+                if (mSignature == null)
+                {
+                    mSignature = new FunctionSignature(mCaplDocumentContent, mpFunctionOrHandler->signature);
+                }
+
+                return mSignature;
+            }
+        }
+    }
+
+    public class Function : FunctionOrHandler
+    {
+        internal unsafe Function(CaplDocumentContent dc, DocumentContentAPI.IFunctionOrHandler* pFunction, UserGroup userGroup)
+            : base(dc, pFunction, userGroup)
+        {
+        }
+    }
+
+    public class FunctionSignature : DocumentContentObject
+    {
+        private unsafe DocumentContentAPI.IFunctionSignature* mpFunctionSignature;
+        private List<FunctionParameter> mParameters;
+
+        internal unsafe FunctionSignature(CaplDocumentContent dc, DocumentContentAPI.IFunctionSignature* pFunctionSignature)
+            : base(dc)
+        {
+            mpFunctionSignature = pFunctionSignature;
+            mParameters = new List<FunctionParameter>();
+            for (int i = 0; i < pFunctionSignature->parameterCount; i++)
+            {
+                mParameters.Add(new FunctionParameter(dc, pFunctionSignature->parameters[i]));
+            }
+        }
+
+        public unsafe string SignatureTxt
+        {
+            get { return new string(mpFunctionSignature->signatureText); }
+        }
+
+        public List<FunctionParameter> Parameters
+        {
+            get { return mParameters; }
+        }
+    }
+
+    public class FunctionParameter : DocumentContentObject
+    {
+        private unsafe DocumentContentAPI.IFunctionParameter* mpFunctionParameter;
+
+        internal unsafe FunctionParameter(CaplDocumentContent dc, DocumentContentAPI.IFunctionParameter* pFunctionParameter)
+            : base(dc)
+        {
+            mpFunctionParameter = pFunctionParameter;
+        }
+
+        /// <summary>
+        /// Gives the parameter as written in the source.
+        /// </summary>
+        public override unsafe string ToString()
+        {
+            return new string(mpFunctionParameter->text);
         }
     }
 
@@ -148,6 +235,12 @@ namespace Vector.CaplCompilerAccess
     {
         private unsafe DocumentContentAPI.IHandler* mpHandler;
         private Category mCategory;
+
+        internal unsafe Handler(CaplDocumentContent dc, DocumentContentAPI.IHandler* pHandler, UserGroup userGroup)
+            : base(dc, &pHandler->functionOrHandler, userGroup)
+        {
+            mpHandler = pHandler;
+        }
 
         /// <summary>
         /// Builds the header line shown for a handler, in one of three forms chosen by name and
@@ -185,6 +278,28 @@ namespace Vector.CaplCompilerAccess
         }
     }
 
+    public class Category : DocumentContentObject
+    {
+        private unsafe DocumentContentAPI.ICategory* mpCategory;
+
+        internal unsafe Category(CaplDocumentContent dc, DocumentContentAPI.ICategory* pCategory)
+            : base(dc)
+        {
+            mpCategory = pCategory;
+        }
+    }
+
+    public class CompileError : DocumentContentObject
+    {
+        private unsafe DocumentContentAPI.ICompileError* mpCompileError;
+
+        internal unsafe CompileError(CaplDocumentContent dc, DocumentContentAPI.ICompileError* pCompileError)
+            : base(dc)
+        {
+            mpCompileError = pCompileError;
+        }
+    }
+
     public class Statement : DocumentContentObject
     {
         private unsafe DocumentContentAPI.IStatement* mpStatement;
@@ -216,6 +331,33 @@ namespace Vector.CaplCompilerAccess
         public Variable ReferencedVariable
         {
             get { return mVariable; }
+        }
+    }
+
+    public class Variable : DocumentContentObject
+    {
+        private unsafe DocumentContentAPI.IVariable* mpVariable;
+
+        internal unsafe Variable(CaplDocumentContent dc, DocumentContentAPI.IVariable* pVariable)
+            : base(dc)
+        {
+            mpVariable = pVariable;
+        }
+    }
+
+    public class GlobalVariable : Variable
+    {
+        internal unsafe GlobalVariable(CaplDocumentContent dc, DocumentContentAPI.IVariable* pVariable)
+            : base(dc, pVariable)
+        {
+        }
+    }
+
+    public class LocalVariable : Variable
+    {
+        internal unsafe LocalVariable(CaplDocumentContent dc, DocumentContentAPI.IVariable* pVariable)
+            : base(dc, pVariable)
+        {
         }
     }
 }

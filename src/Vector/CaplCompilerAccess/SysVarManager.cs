@@ -93,6 +93,15 @@ namespace Vector.CaplCompilerAccess
             // and it is no longer necessary for finalization.
             System.GC.SuppressFinalize(this);
         }
+
+        /// <summary>
+        /// Forgets the loaded system variable files and the current root namespace.
+        /// </summary>
+        private unsafe void DisposeManagedResources()
+        {
+            mLoadedSvFiles.Clear();
+            mCurrentRootNamespace = null;
+        }
     }
 
 }
