@@ -38,6 +38,12 @@ namespace CaplCompilerAccess.Tests
             Assert.Equal(2, groups.Count);
             UserGroup topLevel = Assert.Single(groups, group => group.ParentGroup == null);
             Assert.Single(groups, group => group.ParentGroup == topLevel);
+
+            result.DocumentContent.Dispose();
+            object nativeDocument = typeof(CaplDocumentContent)
+                .GetField("mpDocumentContent", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(result.DocumentContent);
+            Assert.True(Pointer.Unbox(nativeDocument) == null);
         }
 
         private static unsafe string GetSignature(string name, string signatureText, string[] parameters)

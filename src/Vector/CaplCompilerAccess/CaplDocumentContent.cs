@@ -35,16 +35,12 @@ namespace Vector.CaplCompilerAccess
         /// <param name="disposing"></param>
         protected virtual void Dispose(bool disposing)
         {
-            // Only one branch runs: true does the managed cleanup only, and false does the
-            // unmanaged cleanup only.
+            // true does the managed cleanup as well; the unmanaged cleanup runs on both paths.
             if (disposing)
             {
                 DisposeManagedResources();
             }
-            else
-            {
-                DisposeUnmanagedResources();
-            }
+            DisposeUnmanagedResources();
         }
 
         /// <summary>

@@ -272,9 +272,9 @@ namespace Vector.CaplCompilerAccess
                 return "on " + Name + " " + Signature.SignatureTxt;
             }
 
-            // With no signature text the parameters follow the name with no space or brackets;
-            // with zero parameters this is just "on " and the name.
-            return "on " + Name + string.Join<FunctionParameter>(", ", Signature.Parameters);
+            // With no signature text the parameters follow the name after a single space, with no
+            // brackets; with zero parameters this is just "on " and the name.
+            return "on " + Name + (Signature.Parameters.Count > 0 ? " " : "") + string.Join<FunctionParameter>(", ", Signature.Parameters);
         }
     }
 
