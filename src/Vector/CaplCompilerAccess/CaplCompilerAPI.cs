@@ -64,7 +64,6 @@ namespace Vector.CaplCompilerAccess
             // Starts with the process ANSI code page from GetACP and keeps it until SetEncoding
             // replaces it.
             mCP = (int) Module1.GetACP();
-            mSysVarManager = null;
             mSysVarManager = new SysVarManager();
         }
 
@@ -177,11 +176,7 @@ namespace Vector.CaplCompilerAccess
         {
             get
             {
-                Vector.CaplIntrinsics.Env.SystemEnvironment tmp = null;
-                // Interlocked.Exchange here only copies mEnvironment into tmp; the field itself is
-                // not changed.
-                Interlocked.Exchange(ref tmp, mEnvironment);
-                return tmp;
+                return this.mEnvironment;
             }
 
             set
@@ -197,19 +192,17 @@ namespace Vector.CaplCompilerAccess
         {
             get
             {
-                CaplCompilerIntrinsics tmp = null;
-                // Copies mIntrinsics into tmp without changing the field.
-                Interlocked.Exchange(ref tmp, this.mIntrinsics);
+                CaplCompilerIntrinsics intrinsics = this.mIntrinsics;
                 // The intrinsics are created on first access. Two threads that both see null each
                 // create an instance. The one exchanged last stays stored, while the other caller
                 // keeps its own.
-                if (tmp == null)
+                if (intrinsics == null)
                 {
-                    tmp = new CaplCompilerIntrinsics();
-                    Interlocked.Exchange(ref this.mIntrinsics, tmp);
+                    intrinsics = new CaplCompilerIntrinsics();
+                    Interlocked.Exchange(ref this.mIntrinsics, intrinsics);
                 }
 
-                return tmp;
+                return intrinsics;
             }
         }
 
@@ -443,10 +436,9 @@ namespace Vector.CaplCompilerAccess
 		/// </summary>
 		private void DisposeManagedResources()
 		{
-			// The manager is copied, disposed and then the field set to null, so a second Dispose
-			// finds null and does nothing.
-			System.IDisposable tmp = this.mSysVarManager;
-			if (tmp != null) tmp.Dispose();
+			// The field is set to null after the manager is disposed, so a second Dispose finds
+			// null and does nothing.
+			if (this.mSysVarManager != null) this.mSysVarManager.Dispose();
 			this.mSysVarManager = null;
 		}
 

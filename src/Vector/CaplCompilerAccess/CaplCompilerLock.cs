@@ -40,11 +40,7 @@ namespace Vector.CaplCompilerAccess
 		/// </summary>
 		internal static bool IsLocked() 
 		{
-			int tmp = 0;
-			// Interlocked.Exchange here only copies the shared counter into the local; sLocked
-			// itself is not changed.
-			Interlocked.Exchange(ref tmp, CaplCompilerLock.sLocked);
-			return (tmp>0);
+			return (Volatile.Read(ref CaplCompilerLock.sLocked)>0);
 		}
 
         // When disposing is true, the lock is released.
@@ -104,7 +100,8 @@ namespace Vector.CaplCompilerAccess
                 // holder of the lock on this instance has let go.
                 CaplCompilerLock compilerLock = new CaplCompilerLock(this);
                 compilerLock.Dispose();
-                System.Collections.Generic.List<CaplCompilerIntrinsics.Function> tmp = this.Functions;
+                // Reading Functions loads the categories along with the functions.
+                _ = this.Functions;
                 System.Collections.Generic.Dictionary<int, string> retValue = this.mCategories;
                 if (retValue != null)
                 {
