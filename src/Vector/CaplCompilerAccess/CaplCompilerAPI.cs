@@ -347,46 +347,46 @@ namespace Vector.CaplCompilerAccess
         #region Callback internal handling and raise
 
         // raises the OnCompilerError event
-		protected void raise_OnCompilerError(object value0, ErrorEventArgs value1) 
+		protected void raise_OnCompilerError(object sender, ErrorEventArgs e) 
 		{ 
 			// Copying the field into a local before the null test means a concurrent remove of the
 			// last handler cannot turn the call into a null invocation between check and invoke.
 			// The other raise methods follow the same pattern.
 			CompilerError handler = this.mOnCompilerError;
 			if (handler != null) 
-				handler(value0, value1); 
+				handler(sender, e); 
 		}
 
 		// raises the OnCompilerMessage event
-		protected void raise_OnCompilerMessage(object value0, MessageEventArgs value1) 
+		protected void raise_OnCompilerMessage(object sender, MessageEventArgs e) 
 		{ 
 			CompilerMessage handler = this.mOnCompilerMessage;
 			if (handler != null) 
-				handler(value0, value1); 
+				handler(sender, e); 
 		}
 
 		// raises the OnCompilerTrace event
-		protected void raise_OnCompilerTrace(object value0, TraceEventArgs value1) 
+		protected void raise_OnCompilerTrace(object sender, TraceEventArgs e) 
 		{ 
 			CompilerTrace handler = this.mOnCompilerTrace;
 			if (handler != null) 
-				handler(value0, value1); 
+				handler(sender, e); 
 		}
 
 		// raises the OnCompilerOutput event
-		protected void raise_OnCompilerOutput(object value0, OutputEventArgs value1) 
+		protected void raise_OnCompilerOutput(object sender, OutputEventArgs e) 
 		{ 
 			CompilerOutput handler = this.mOnCompilerOutput;
 			if (handler != null) 
-				handler(value0, value1); 
+				handler(sender, e); 
 		}
 
 		// raises the OnCompilerProgress event
-		protected void raise_OnCompilerProgress(object value0, ProgressEventArgs value1) 
+		protected void raise_OnCompilerProgress(object sender, ProgressEventArgs e) 
 		{ 
 			CompilerProgress handler = this.mOnCompilerProgress;
 			if (handler != null) 
-				handler(value0, value1); 
+				handler(sender, e); 
 		}
 
         #endregion

@@ -213,7 +213,7 @@ namespace Vector.CaplCompilerAccess
             }
         }
 
-                /// <summary>
+        /// <summary>
         /// Error number of internal error code list
         /// </summary>
         public int ErrorNumber
@@ -322,7 +322,7 @@ namespace Vector.CaplCompilerAccess
     }
 
     /// <summary>
-    /// EventArgs of ProvideIncludeFib
+    /// EventArgs of ProvideIncludeFile
     /// </summary>
     public class ProvideIncludeFileEventArgs : System.EventArgs
     {

@@ -42,7 +42,7 @@ namespace Vector.CaplCompilerAccess
                 {
                     // FileInfo throws on malformed paths, and the catch below turns that into "not
                     // loaded".
-                    var systemVaraiblesFileInfo = new System.IO.FileInfo(svFilePath);
+                    var systemVariablesFileInfo = new System.IO.FileInfo(svFilePath);
 
                     DateTime lastChangeTime;
                     // Keys use the default, case-sensitive string comparer, so the same file
@@ -53,7 +53,7 @@ namespace Vector.CaplCompilerAccess
                     }
 
                     // Check if the timestamp have been changed for this file.
-                    if (systemVaraiblesFileInfo.LastWriteTime != lastChangeTime)
+                    if (systemVariablesFileInfo.LastWriteTime != lastChangeTime)
                     {
                         return false;
                     }
